@@ -1,0 +1,8 @@
+namespace GalmeRex
+{
+    class OptionItem
+    {
+        public uint Id { get; set; }
+        public string Name { get; set; }
+    }
+}
