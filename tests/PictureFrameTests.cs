@@ -67,5 +67,17 @@ namespace GalmeRex.Tests
             Image<Rgb24> framed = await Frame(MakePictureFrame(3, 5), BitmapRotation.Clockwise90Degrees);
             AssertFramed(framed, 10, 2, 3, 5, 3, (x, y) => Colour(y, 4 - x));
         }
+
+        [Fact]
+        public async Task TallPictureGetsTheSixFifthsCanvasUnturnedAtItsDpiOnEveryCall()
+        {
+            // 10 x 30 gives max(20, 36), so the offsets are 13 and 3.
+            PictureFrame pictureFrame = MakePictureFrame(10, 30);
+            Image<Rgb24> framed = await Frame(pictureFrame, BitmapRotation.None);
+            AssertFramed(framed, 36, 13, 3, 10, 30, Colour);
+            Assert.Equal(300, framed.Metadata.HorizontalResolution);
+            Assert.Equal(300, framed.Metadata.VerticalResolution);
+            AssertFramed(await Frame(pictureFrame, BitmapRotation.None), 36, 13, 3, 10, 30, Colour);
+        }
     }
 }
