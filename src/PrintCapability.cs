@@ -11,7 +11,7 @@ namespace GalmeRex
         private  ResourceLoader sizeReswLoader;
         private  ResourceLoader typeReswLoader;
         private  ResourceLoader qualityReswLoader;
-        private  ResourceLoader paperResourceReswLoader;
+        private  ResourceLoader paperSourceReswLoader;
 
         /// <summary>
         /// Each loader reads one resource file, one file per option category.
@@ -23,7 +23,7 @@ namespace GalmeRex
             sizeReswLoader = new ResourceLoader("MediaSize");
             typeReswLoader = new ResourceLoader("MediaType");
             qualityReswLoader = new ResourceLoader("PrintQuality");
-            paperResourceReswLoader = new ResourceLoader("PaperSource");
+            paperSourceReswLoader = new ResourceLoader("PaperSource");
         }
 
         public List<OptionItem> GetMediaSizeItems()
@@ -98,25 +98,25 @@ namespace GalmeRex
             List<OptionItem> qualityItems = new List<OptionItem>();
             foreach (uint quality in supportedQualityArray)
             {
-                string resouceKey;
+                string resourceKey;
                 switch (quality)
                 {
                     case 1:
-                        resouceKey = "DRAFT";
+                        resourceKey = "DRAFT";
                         break;
                     case 2:
-                        resouceKey = "NORMAL";
+                        resourceKey = "NORMAL";
                         break;
                     case 4:
-                        resouceKey = "HIGH";
+                        resourceKey = "HIGH";
                         break;
                     // Any other quality id is still listed, under the "UNKNOWN" name, so the
                     // printer's choice is never hidden.
                     default:
-                        resouceKey = "UNKNOWN";
+                        resourceKey = "UNKNOWN";
                         break;
                 }
-                qualityItems.Add(new OptionItem { Id = quality, Name = qualityReswLoader.GetString(resouceKey) });
+                qualityItems.Add(new OptionItem { Id = quality, Name = qualityReswLoader.GetString(resourceKey) });
             }
             // This reverses the operands so the highest quality id comes first. With ids 1, 2 and
             // 4 the order becomes 4, 2, 1.
@@ -126,15 +126,15 @@ namespace GalmeRex
 
         public List<OptionItem> GetPaperSourceItems(int mediaSizeId, int mediaTypeId)
         {
-            uint[] supportedPassSourceArray = escprLib.getSupportedPaperSourceArray(mediaSizeId, mediaTypeId);
+            uint[] supportedPaperSourceArray = escprLib.getSupportedPaperSourceArray(mediaSizeId, mediaTypeId);
 
-            List<OptionItem> paperSourceItmes = new List<OptionItem>();
-            foreach (uint paperSource in supportedPassSourceArray)
+            List<OptionItem> paperSourceItems = new List<OptionItem>();
+            foreach (uint paperSource in supportedPaperSourceArray)
             {
-                paperSourceItmes.Add(new OptionItem { Id = paperSource,
-                         Name = paperResourceReswLoader.GetString(string.Format("{0:X4}", paperSource)) });
+                paperSourceItems.Add(new OptionItem { Id = paperSource,
+                         Name = paperSourceReswLoader.GetString(string.Format("{0:X4}", paperSource)) });
             }
-            return paperSourceItmes;
+            return paperSourceItems;
         }
 
         /// <summary>
