@@ -87,7 +87,7 @@ namespace GalmeRex
                     // Source rows are packed actualWidth pixels wide at 4 bytes each. For x=2, y=1
                     // and width 100, this gives byte 408.
                     var indexOld = x * BYTES_PER_PIXEL + y * BYTES_PER_PIXEL * actualWidth;
-                    var indexNew = (uint)(x + offsetX) * BYTES_PER_PIXEL + (uint)(y + offsetY) * BYTES_PER_PIXEL * extentWidth;
+                    var indexNew = (x + offsetX) * BYTES_PER_PIXEL + (y + offsetY) * BYTES_PER_PIXEL * extentWidth;
 
                     imageBytes[indexNew + 0] = pixelDataBytes[indexOld + 0];
                     imageBytes[indexNew + 1] = pixelDataBytes[indexOld + 1];
